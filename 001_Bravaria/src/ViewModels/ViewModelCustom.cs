@@ -1,0 +1,18 @@
+using Acr.UserDialogs;
+using Bravaria.InterfacesServicios;
+using Xamarin.Forms;
+
+namespace Bravaria.ViewModels
+{
+    /// <summary>
+    /// View model with no state of its own; it only takes the app's navigation service.
+    /// </summary>
+    public class ViewModelCustom : BaseViewModel
+    {
+
+        public ViewModelCustom()
+        {
+            NavigationService = App.NavigationService;
+        }
+    }
+}
