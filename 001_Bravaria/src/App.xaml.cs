@@ -1,5 +1,3 @@
-using Bravaria.Data.Entities;
-using Bravaria.Data.Service;
 using Bravaria.Navigation;
 using Bravaria.Styles;
 using Bravaria.Views;

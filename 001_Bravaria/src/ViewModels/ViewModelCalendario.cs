@@ -61,6 +61,8 @@ namespace Bravaria.ViewModels
         {
             servicioCalendario = new ServicioCalendarioGoogle();
             TieneDatos = false;
+            // The page lists the window last chosen, so the buttons start styled to match it.
+            EstaProximoSeleccionado = App.EstaProximoSeleccionado;
             NavigationService = App.NavigationService;
         }
         async Task DoVerEventosAnterioresCommandExecute()

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Bravaria.InterfacesServicios;
 using Xamarin.Forms;
 
 namespace Bravaria.ViewModels

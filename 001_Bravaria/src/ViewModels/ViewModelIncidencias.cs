@@ -244,14 +244,19 @@ namespace Bravaria.ViewModels
                 // Reply-To is the member's address, so an answer reaches the member, not the app
                 // sender.
                 email.ReplyToList.Add(CorreoUsuario);
+                // The photo shown on the form goes with the mail.
+                if (ImageStream != null && !string.IsNullOrEmpty(ImageSource))
+                {
+                    email.Attachments.Add(new System.Net.Mail.Attachment(ImageStream, Path.GetFileName(ImageSource)));
+                }
                 var smtp = new System.Net.Mail.SmtpClient
                 {
-                    Host = "smtp.association.example",
-                    Port = 587,
+                    Host = Environment.GetEnvironmentVariable("BRAVARIA_SMTP_HOST") ?? "smtp.association.example",
+                    Port = int.Parse(Environment.GetEnvironmentVariable("BRAVARIA_SMTP_PORT") ?? "587"),
                     UseDefaultCredentials = false,
                     DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network,
                     Credentials = new System.Net.NetworkCredential("app@association.example", "SMTP_PASSWORD"),
-                    EnableSsl = true
+                    EnableSsl = bool.Parse(Environment.GetEnvironmentVariable("BRAVARIA_SMTP_SSL") ?? "true")
                 };
                 await smtp.SendMailAsync(email);
                 UserDialogs.Instance.Toast("Se ha enviado el mensaje correctamente. Sera antendido lo antes posible.");

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Bravaria.InterfacesServicios;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -86,7 +86,7 @@ namespace Bravaria.ViewModels
         // Metodo para conectarse a alguna pagina RSS
         private async Task<ObservableCollection<RssSchema>> GetRss()
         {
-            string RSSFeedUrl = "https://noticias.example/feed/";
+            string RSSFeedUrl = Environment.GetEnvironmentVariable("BRAVARIA_RSS_URL") ?? "https://noticias.example/feed/";
             string htmlrss = null;
             ObservableCollection<RssSchema> listRss = new ObservableCollection<RssSchema>();
 
