@@ -98,8 +98,9 @@ namespace Bravaria.Stubs
             {
                 Directory.CreateDirectory(carpeta);
                 var ruta = Path.Combine(carpeta, $"{DateTime.Now:yyyyMMdd-HHmmss-fff}.eml");
-                await File.WriteAllBytesAsync(ruta, buffer.ToArray(), cancellationToken);
-                var mensaje = MimeMessage.Load(ruta);
+                var bytes = buffer.ToArray();
+                await File.WriteAllBytesAsync(ruta, bytes, cancellationToken);
+                var mensaje = MimeMessage.Load(new MemoryStream(bytes));
                 Console.WriteLine($"correo: {transaction.From.User}@{transaction.From.Host} -> "
                     + string.Join(", ", transaction.To.Select(a => $"{a.User}@{a.Host}")) + $": {mensaje.Subject}");
                 return SmtpResponse.Ok;

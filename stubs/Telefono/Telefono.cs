@@ -118,9 +118,12 @@ namespace Bravaria.Stubs
                         Linea(lineas, fila.OfType<View>().FirstOrDefault(EsTocable), string.Join(" | ", fila.Select(Texto).Where(t => t != null)));
                     }
                 }
-                else if (Texto(elemento) != null || EsTocable(elemento))
+                else
                 {
-                    Linea(lineas, elemento as View, Texto(elemento) ?? "");
+                    var texto = Texto(elemento);
+                    var tocable = EsTocable(elemento) ? (View)elemento : null;
+                    if (texto != null || tocable != null)
+                        Linea(lineas, tocable, texto ?? "");
                 }
             }
             return lineas.ToString();
@@ -128,7 +131,7 @@ namespace Bravaria.Stubs
 
         void Linea(StringBuilder lineas, View tocable, string texto)
         {
-            if (tocable != null && EsTocable(tocable))
+            if (tocable != null)
             {
                 tocables.Add(tocable);
                 lineas.Append($"[{tocables.Count}] ");
