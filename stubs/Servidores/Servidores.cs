@@ -34,10 +34,11 @@ namespace Bravaria.Stubs
         {
             var puertoHttp = args.Length > 1 ? int.Parse(args[1]) : 5080;
             var puertoSmtp = args.Length > 2 ? int.Parse(args[2]) : 2525;
-            using (new Servidores(args[0], puertoHttp, puertoSmtp))
+            using (var servidores = new Servidores(args[0], puertoHttp, puertoSmtp))
             {
                 Console.WriteLine($"http://127.0.0.1:{puertoHttp}/ y smtp 127.0.0.1:{puertoSmtp}, datos en {Path.GetFullPath(args[0])}");
-                Thread.Sleep(Timeout.Infinite);
+                // Until Ctrl+C or SIGTERM asks the web host to stop; Dispose then stops both servers.
+                servidores.web.Lifetime.ApplicationStopping.WaitHandle.WaitOne();
             }
         }
 
