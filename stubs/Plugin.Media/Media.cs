@@ -1,5 +1,5 @@
 // Stand-in for Xam.Plugin.Media on the phone stand-in: the camera takes, and the gallery holds, the
-// picture file named by TELEFONO_FOTO; with it unset the phone has no camera.
+// picture file named by TELEFONO_FOTO; with it unset the phone has no camera and an empty gallery.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -29,13 +29,18 @@ namespace Plugin.Media.Abstractions
         public bool? AllowCropping { get; set; }
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
         public MediaFile(string path) => Path = path;
 
         public string Path { get; }
 
         public Stream GetStream() => File.OpenRead(Path);
+
+        // Each stream is the caller's; the file itself holds nothing to release.
+        public void Dispose()
+        {
+        }
     }
 
     public interface IMedia
@@ -63,7 +68,8 @@ namespace Plugin.Media
 
             public Task<bool> Initialize() => Task.FromResult(true);
 
-            public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null) => Task.FromResult(new MediaFile(Foto));
+            // An empty gallery: the user finds no picture and cancels.
+            public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null) => Task.FromResult(string.IsNullOrEmpty(Foto) ? null : new MediaFile(Foto));
 
             // The camera stores its picture under the app's folder with the name the options give.
             public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options)

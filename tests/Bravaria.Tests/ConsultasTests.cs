@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Bravaria.Servicios;
@@ -23,8 +24,18 @@ namespace Bravaria.Tests
                 Assert.StartsWith("== IncidenciaPage\n", escenario.Ejecutar("tap 9"));
                 Assert.Contains("\nimage: " + foto + "\n", escenario.Ejecutar("tap " + ElegirFoto));
 
-                var salida = escenario.Ejecutar($"type {Nombre} Ana <Pérez>", $"type {Correo} ana@correo.es", $"type {Telefono} 600123123",
-                    $"type {Asunto} Horarios del centro", "tap " + Enviar);
+                escenario.Ejecutar($"type {Nombre} Ana <Pérez>", $"type {Correo} ana@correo.es", $"type {Telefono} 600123123", $"type {Asunto} Horarios del centro");
+
+                // The mail server cannot be reached: the form keeps what was typed and the photo.
+                var puerto = Environment.GetEnvironmentVariable("BRAVARIA_SMTP_PORT");
+                Environment.SetEnvironmentVariable("BRAVARIA_SMTP_PORT", Escenario.PuertoLibre().ToString());
+                var fallo = escenario.Ejecutar("tap " + Enviar);
+                Assert.StartsWith("toast: Se ha producido un error en el envío de correo. Por favor, inténtelo pasados unos minutos.\n", fallo);
+                Assert.Contains($"[{Nombre}] entry: Ana <Pérez>\n", fallo);
+                Assert.Contains($"[{Asunto}] editor: Horarios del centro\nimage: {foto}\n", fallo);
+                Environment.SetEnvironmentVariable("BRAVARIA_SMTP_PORT", puerto);
+
+                var salida = escenario.Ejecutar("tap " + Enviar);
                 Assert.Contains("toast: Se ha enviado el mensaje correctamente. Sera antendido lo antes posible.\n== IncidenciaPage\n", salida);
                 var pantalla = salida.Substring(salida.LastIndexOf("== IncidenciaPage"));
                 Assert.Contains($"[{Nombre}] entry: \n", pantalla);

@@ -25,6 +25,8 @@ namespace Bravaria.Tests
         {
             Environment.SetEnvironmentVariable("TELEFONO_PANTALLA", pantalla);
             Environment.SetEnvironmentVariable("TELEFONO_FOTO", foto);
+            // A new process starts with Próximos chosen.
+            App.EstaProximoSeleccionado = true;
         }
 
         public void Escribir(string archivo, string contenido) => File.WriteAllText(Path.Combine(Datos, archivo), contenido);
@@ -55,7 +57,7 @@ namespace Bravaria.Tests
 
         public string[] Correos() => Directory.Exists(Path.Combine(Datos, "correo")) ? Directory.GetFiles(Path.Combine(Datos, "correo")) : new string[0];
 
-        static int PuertoLibre()
+        public static int PuertoLibre()
         {
             var escucha = new TcpListener(IPAddress.Loopback, 0);
             escucha.Start();

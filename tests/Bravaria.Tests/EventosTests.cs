@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using Bravaria.ViewModels;
 using Google.Apis.Calendar.v3.Data;
 using Xamarin.Forms;
@@ -78,6 +81,36 @@ namespace Bravaria.Tests
 
                 File.WriteAllText(Path.Combine(escenario.Datos, "eventos.json"), "[]");
                 Assert.Contains("\nNo hay eventos disponibles\n", escenario.Ejecutar("tap " + Escenario.Numero(anteriores, "button: Próximos")));
+            }
+        }
+
+        [Fact]
+        public void UnaRespuestaSinListaOUnServidorCaidoNoDejanEventos()
+        {
+            using (var escenario = new Escenario())
+            using (var sinLista = new HttpListener())
+            {
+                escenario.Arrancar();
+                // A calendar that answers with no "items".
+                var puerto = Escenario.PuertoLibre();
+                sinLista.Prefixes.Add($"http://127.0.0.1:{puerto}/");
+                sinLista.Start();
+                _ = Task.Run(async () =>
+                {
+                    while (true)
+                    {
+                        var contexto = await sinLista.GetContextAsync();
+                        contexto.Response.ContentType = "application/json";
+                        await contexto.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes("{\"kind\": \"calendar#events\"}"));
+                        contexto.Response.Close();
+                    }
+                });
+                Environment.SetEnvironmentVariable("BRAVARIA_CALENDARIO_URL", $"http://127.0.0.1:{puerto}/calendar/v3/");
+                var proximos = escenario.Ejecutar("tap 8");
+                Assert.Contains("\nNo hay eventos disponibles\n", proximos);
+
+                Environment.SetEnvironmentVariable("BRAVARIA_CALENDARIO_URL", $"http://127.0.0.1:{Escenario.PuertoLibre()}/calendar/v3/");
+                Assert.Contains("\nNo hay eventos disponibles\n", escenario.Ejecutar("tap " + Escenario.Numero(proximos, "button: Anteriores")));
             }
         }
 

@@ -95,14 +95,19 @@ namespace Bravaria.ViewModels
         public async Task DameEventos(DateTime desdeFecha,DateTime hastaFecha)
         {
             EstaCargando = true;
-            // Cleared before the await so stale events are not shown while loading; EstaCargando
-            // stays true if the call throws.
+            // Cleared before the await so stale events are not shown while loading.
             ListaEventos.Clear();
             
-            var eventos = await servicioCalendario.DameEventos(desdeFecha, hastaFecha);
-            // Items is read before the null checks below, so a null result or null Items throws
-            // here.
-            foreach (var itemAdd in eventos.Items)
+            Events eventos = null;
+            try
+            {
+                eventos = await servicioCalendario.DameEventos(desdeFecha, hastaFecha);
+            }
+            catch (Exception)
+            {
+            }
+            // A failed call, a null result or null Items leave the list empty.
+            foreach (var itemAdd in eventos?.Items ?? new Event[0])
             {
                 ListaEventos.Add(itemAdd);
 

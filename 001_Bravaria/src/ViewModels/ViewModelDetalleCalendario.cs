@@ -103,11 +103,10 @@ namespace Bravaria.ViewModels
             if (!string.IsNullOrWhiteSpace(Resumen))
             {
                 doc.LoadHtml(Resumen);
-                HtmlNodeCollection nodes = doc.DocumentNode.SelectNodes("//a");
+                HtmlNodeCollection nodes = doc.DocumentNode.SelectNodes("//a[@href]");
                 if (nodes != null)
                 {
-                    // Anchors without href give "not found", which would then be stored as the
-                    // link.
+                    // Only anchors with an href are taken; those without stay in the text.
                     var urls = nodes?.Select(p => p.GetAttributeValue("href", "not found"));
                     if (urls != null)
                     {
@@ -118,8 +117,8 @@ namespace Bravaria.ViewModels
                             // Only the first anchor's href is kept; later anchors stay in the
                             // text.
                             link = listaUrl.FirstOrDefault();
-                            nodes = doc.DocumentNode.SelectNodes("//a");
-                            // The first anchor is removed so its text does not repeat in the
+                            nodes = doc.DocumentNode.SelectNodes("//a[@href]");
+                            // The first such anchor is removed so its text does not repeat in the
                             // summary, and InnerText strips the remaining markup.
                             nodes.FirstOrDefault().Remove();
                             Resumen = doc.DocumentNode.InnerText;

@@ -136,9 +136,8 @@ namespace Bravaria.ViewModels
             try
             {
                 await Plugin.Media.CrossMedia.Current.Initialize();
-                // The camera check also blocks picking from the gallery on devices without a
-                // usable camera.
-                if (!Plugin.Media.CrossMedia.Current.IsCameraAvailable || !Plugin.Media.CrossMedia.Current.IsTakePhotoSupported)
+                // Taking a photo needs a usable camera; picking from the gallery does not.
+                if (!isFromGallery && (!Plugin.Media.CrossMedia.Current.IsCameraAvailable || !Plugin.Media.CrossMedia.Current.IsTakePhotoSupported))
                 {
                     UserDialogs.Instance.Toast("No hay camara disponible");
                     EstaCargando = false;
@@ -175,8 +174,11 @@ namespace Bravaria.ViewModels
                     return;
                 }
                 ImageSource = file.Path;
-                // The stream is kept open for later use; it is never disposed here.
+                // The stream is kept open to be attached to the mail; the previous photo's stream
+                // and the media file are released.
+                ImageStream?.Dispose();
                 ImageStream = file.GetStream();
+                file.Dispose();
             }
             catch (System.Exception ex)
             {
@@ -249,7 +251,7 @@ namespace Bravaria.ViewModels
                 {
                     email.Attachments.Add(new System.Net.Mail.Attachment(ImageStream, Path.GetFileName(ImageSource)));
                 }
-                var smtp = new System.Net.Mail.SmtpClient
+                using (var smtp = new System.Net.Mail.SmtpClient
                 {
                     Host = Environment.GetEnvironmentVariable("BRAVARIA_SMTP_HOST") ?? "smtp.association.example",
                     Port = int.Parse(Environment.GetEnvironmentVariable("BRAVARIA_SMTP_PORT") ?? "587"),
@@ -257,16 +259,21 @@ namespace Bravaria.ViewModels
                     DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network,
                     Credentials = new System.Net.NetworkCredential("app@association.example", "SMTP_PASSWORD"),
                     EnableSsl = bool.Parse(Environment.GetEnvironmentVariable("BRAVARIA_SMTP_SSL") ?? "true")
-                };
-                await smtp.SendMailAsync(email);
+                })
+                {
+                    await smtp.SendMailAsync(email);
+                }
                 UserDialogs.Instance.Toast("Se ha enviado el mensaje correctamente. Sera antendido lo antes posible.");
 
             }
             catch (Exception ex)
             {
                 UserDialogs.Instance.Toast("Se ha producido un error en el envío de correo. Por favor, inténtelo pasados unos minutos.");
+                // The form keeps what was typed, and the photo, so the user can send it again.
+                EstaCargando = false;
+                return;
             }
-            // The form is reset whether or not the send succeeded; Telefono is not cleared.
+            // The form is reset after a successful send; Telefono is not cleared.
             EstaCargando = false;
             CorreoUsuario = "";
             NombreUsuario = "";
@@ -274,8 +281,9 @@ namespace Bravaria.ViewModels
 
             if (ImageStream != null)
             {
-                // Flush does not close or release the photo stream, and ImageStream stays set.
-                ImageStream.Flush();
+                // The sent photo's stream is released.
+                ImageStream.Dispose();
+                ImageStream = null;
             }
             ImageSource = string.Empty;
         }

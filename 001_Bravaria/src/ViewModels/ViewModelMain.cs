@@ -77,12 +77,11 @@ namespace Bravaria.ViewModels
         }
         async Task DoIrNosotros()
         {
-            // Assigns the field directly, skipping SetPropertyValue, so bound views are not told
-            // of the change.
-            estaCargando = true;
+            // Shows the busy indicator while the page opens.
+            EstaCargando = true;
             // Passes true as the navigation parameter to the "NosotrosPage" route.
             await NavigationService.NavigateAsync("NosotrosPage",true);
-            estaCargando = false;
+            EstaCargando = false;
         }
         async Task DoIrEmpleo()
         {

@@ -80,6 +80,9 @@ namespace Bravaria.ViewModels
             }
             catch (Exception)
             {
+                // A failed load ends the busy indicator with an empty list; the next appearance
+                // tries again.
+                this.EstaCargando = false;
             }
         }
 
@@ -112,8 +115,9 @@ namespace Bravaria.ViewModels
                     {
                         // The summary is the content after the first "</p>", minus its last
                         // character. For content "<p>a</p>bcX" (length 11), "</p>" is at 4, so
-                        // this takes 2 characters from index 8, giving "bc".
-                        item.Summary = item.Content.Substring(item.Content.IndexOf("</p>") + 4, item.Content.Length - 1 - item.Content.IndexOf("</p>") - 4);
+                        // this takes 2 characters from index 8, giving "bc"; content that ends at
+                        // that "</p>" gives an empty summary.
+                        item.Summary = item.Content.Substring(item.Content.IndexOf("</p>") + 4, Math.Max(0, item.Content.Length - 1 - item.Content.IndexOf("</p>") - 4));
                         listRss.Add(item);
                     }
                 }
@@ -125,10 +129,17 @@ namespace Bravaria.ViewModels
         {
             var datosNoticia = noticia as RssSchema;
             // Fetches the whole feed again on every story selection.
-            this._AuxResultRss = await this.GetRss();
+            try
+            {
+                this._AuxResultRss = await this.GetRss();
+            }
+            catch (Exception)
+            {
+            }
             // The refetched feed holds the full, untruncated headlines, so the story's title is
-            // restored from the item with the same InternalID.
-            datosNoticia.Title = this._AuxResultRss.FirstOrDefault(rss => rss.InternalID == datosNoticia.InternalID).Title;
+            // restored from the item with the same InternalID; a story no longer in the feed, or a
+            // feed that could not be fetched, keeps the title the list shows.
+            datosNoticia.Title = this._AuxResultRss?.FirstOrDefault(rss => rss.InternalID == datosNoticia.InternalID)?.Title ?? datosNoticia.Title;
             await this.NavigationService.NavigateAsync("DetalleRssPage", datosNoticia, false);
         }
     }
