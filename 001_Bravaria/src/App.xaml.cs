@@ -41,7 +41,7 @@ namespace Bravaria
             NavigationService.Configure(nameof(NosotrosPage), typeof(NosotrosPage));
 
             // The next line relies on the root page being a NavigationPage.
-            MainPage = (NavigationService.SetRootPage(nameof(MainPage)) as NavigationPage);
+            MainPage = NavigationService.SetRootPage(nameof(MainPage));
             (MainPage as NavigationPage).BarTextColor = Color.White;
         }
 

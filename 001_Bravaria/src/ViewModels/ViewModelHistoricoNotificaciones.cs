@@ -44,10 +44,10 @@ namespace Bravaria.ViewModels
             // Cleared before loading; an exception from the service leaves EstaCargando true.
             ListaNotificacionesHistorico.Clear();
 
-            var eventos = await servicioHistorico.DameHistoricoNotificacionesAsync();
+            var notificaciones = await servicioHistorico.DameHistoricoNotificacionesAsync();
             // Each item is copied into a new NotificacionPushHistorico, so the list does not share
             // instances with the service result.
-            foreach (var item in eventos)
+            foreach (var item in notificaciones)
             {
                 ListaNotificacionesHistorico.Add(new NotificacionPushHistorico
                 {
